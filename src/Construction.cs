@@ -90,12 +90,12 @@ namespace Parser{
         }
 
         /// <summary>
-        /// Unlike the other overload, s1 is appended after this variable, so further variables
-        /// follow in source order.
+        /// s1 holds the variables written before this one, so this variable is appended after it
+        /// and the variables follow in source order.
         /// </summary>
         public static string CreateMoreLambdaVariables(string s1, string name, string type){
 
-            return ",[" + name + (type == "omitted" ? "" : "," + type) + "]" + s1;
+            return s1 + ",[" + name + (type == "omitted" ? "" : "," + type) + "]";
         }
 
         public static string CreateClosure(string variables, string construction){
