@@ -19,7 +19,7 @@ public class KtrTests
             "assert(constructionRoot(exec(1,x)))", "assert(constructionRoot(exec(2,x)))",
             "assert(constructionRoot(exec(1,tr(komp(tr('Not'),[tr('True')])))))",
             "processID", "tilTransfer", "determineType", "computeContext" })
-            Assert.True(PlQuery.PlCall(goal), goal);
+            Holds(goal);
     }
 
     private static void Holds(string goal) { Assert.True(PlQuery.PlCall(goal), goal); }
