@@ -78,6 +78,11 @@ namespace Parser{
             {
                 Console.WriteLine(openFileDialog1.FileName);
             }
+            else
+            {
+                PlEngine.PlCleanup();
+                return;
+            }
 
             string path2 = openFileDialog1.FileName;
             var filename = Path.GetDirectoryName(path2);
@@ -86,12 +91,13 @@ namespace Parser{
             // asserted before parsing so writeToXML can find it later.
             PlQuery.PlCall(string.Format(assertOutputPath,(filename.Replace('\\', '/') + @"/output.xml").Replace("'", "''")));
 
-            TextReader rdr = File.OpenText(path2);
-
+            using (TextReader rdr = File.OpenText(path2))
+            {
             parser P=new parser(new Yylex(rdr));
 
 	    // invoke parser
       P.parse();
+            }
 
       //ASSERT ENTITIES AND VARIABLES to prolog
       assertEntities();

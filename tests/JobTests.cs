@@ -17,14 +17,16 @@ public class JobTests
         return path;
     }
 
-    // Starts the program as a user does, picks the script in its Open dialog, and returns what it printed.
+    // Starts the program as a user does, picks the script in its Open dialog (or cancels it when
+    // script is null), and returns what it printed.
     private static string Run(string script)
     {
         var program = Process.Start(new ProcessStartInfo("mono", "Parser.exe")
             { WorkingDirectory = binDir, UseShellExecute = false, RedirectStandardOutput = true });
         var printed = program.StandardOutput.ReadToEndAsync();
-        bool answered = Xdotool("search --sync --name \"Open TIL - Script source\"")
-            && Xdotool("sleep 1 type --delay 20 \"" + script + "\"") && Xdotool("key Return");
+        bool answered = Xdotool("search --sync --name \"Open TIL - Script source\"") && (script == null
+            ? Xdotool("sleep 1 key Escape")
+            : Xdotool("sleep 1 type --delay 20 \"" + script + "\"") && Xdotool("key Return"));
         bool ended = program.WaitForExit(60000);
         if (!ended) program.Kill();
         Assert.True(answered && ended, "the dialog was not answered or the program did not end");
@@ -66,5 +68,11 @@ public class JobTests
     {
         Assert.Contains("Syntax error at line 2, column 5: unexpected 'A'", Run(Script("A / Indiv.\n[\\x A].")));
         Assert.Contains("KeyNotFoundException", Run(Script("A / Person.\n")));
+    }
+
+    [Fact]
+    public void CancelledDialogEndsWithoutException()
+    {
+        Assert.Equal("", Run(null));
     }
 }
