@@ -15,14 +15,14 @@ namespace Parser{
 		private parser my_parser;
     /// <summary>
     /// These collections are static, so they outlive a single parser instance and gather everything
-    /// from one run. L is per instance.
+    /// from one run. extraNames is per instance.
     /// </summary>
     private static Dictionary<string, string> typeDefinitions = new Dictionary<string, string>(); //pairs type symbols from definitions to their types
     private static Dictionary<string, string> entities = new Dictionary<string, string>(); //pairs names of entities to their types
     private static Dictionary<string, string> variables = new Dictionary<string, string>(); //pairs names of variables to their types
     private static List<string> constructions = new List<string>();
     private static Dictionary<string, string> objectDefinitions = new Dictionary<string, string>(); //pairs symbol of objects to their definition
-    private List<string> L = new List<string>();
+    private List<string> extraNames = new List<string>();
 
     /// <summary>
     /// Entity and definition names are wrapped in quotes, but variable names and construction text
@@ -84,14 +84,14 @@ namespace Parser{
                 return;
             }
 
-            string path2 = openFileDialog1.FileName;
-            var filename = Path.GetDirectoryName(path2);
+            string scriptPath = openFileDialog1.FileName;
+            var scriptFolder = Path.GetDirectoryName(scriptPath);
 
             // The output file is always output.xml in the folder of the chosen script. It is
             // asserted before parsing so writeToXML can find it later.
-            PlQuery.PlCall(string.Format(assertOutputPath,(filename.Replace('\\', '/') + @"/output.xml").Replace("'", "''")));
+            PlQuery.PlCall(string.Format(assertOutputPath,(scriptFolder.Replace('\\', '/') + @"/output.xml").Replace("'", "''")));
 
-            using (TextReader rdr = File.OpenText(path2))
+            using (TextReader rdr = File.OpenText(scriptPath))
             {
             parser P=new parser(new Yylex(rdr));
 
@@ -147,20 +147,20 @@ namespace Parser{
         }
 
         /// <summary>
-        /// L holds the extra names gathered by the list rules (actions 40 and 41) before the
-        /// declaration completes. For "a, b, c : T", lastValue and each name in L all map to T.
+        /// extraNames holds the names gathered by the list rules (actions 40 and 41) before the
+        /// declaration completes. For "a, b, c : T", lastValue and each name in extraNames all map to T.
         /// Dictionary.Add throws on a name declared twice.
         /// </summary>
         public void addVariables(string lastValue, string type)
         {
             variables.Add(lastValue, type);
-            //need to add L
-            foreach (var s in L)
+            //need to add extraNames
+            foreach (var s in extraNames)
             {
                 variables.Add(s, type);
             }
-            // L is cleared so the next declaration does not inherit these names.
-            L.Clear();
+            // extraNames is cleared so the next declaration does not inherit these names.
+            extraNames.Clear();
         }
 
         /// <summary>
@@ -170,12 +170,12 @@ namespace Parser{
         public void addEntities(string lastValue, string type)
         {
             entities.Add(lastValue, type);
-            //need to add L
-            foreach (var s in L)
+            //need to add extraNames
+            foreach (var s in extraNames)
             {
                 entities.Add(s, type);
             }
-            L.Clear();
+            extraNames.Clear();
         }
 
         private static void assertEntities()
@@ -310,10 +310,10 @@ namespace Parser{
                     typeDefinitions.Add("#" + ValueAt(stack, top - 2), ValueAt(stack, top));
                     return new Symbol(17, At(stack, top - 3).left, At(stack, top).right, null);
                 case 41:
-                    L.Add(ValueAt(stack, top));
+                    extraNames.Add(ValueAt(stack, top));
                     return new Symbol(18, At(stack, top - 2).left, At(stack, top).right, null);
                 case 40:
-                    L.Add(ValueAt(stack, top));
+                    extraNames.Add(ValueAt(stack, top));
                     return new Symbol(18, At(stack, top - 1).left, At(stack, top).right, null);
                 case 39:
                     addVariables(ValueAt(stack, top - 2), ValueAt(stack, top));
@@ -338,10 +338,10 @@ namespace Parser{
                         return new Symbol(3, At(stack, top).left, At(stack, top).right, RESULT);
                     }
                 case 35:
-                    L.Add(ValueAt(stack, top));
+                    extraNames.Add(ValueAt(stack, top));
                     return new Symbol(20, At(stack, top - 2).left, At(stack, top).right, null);
                 case 34:
-                    L.Add(ValueAt(stack, top));
+                    extraNames.Add(ValueAt(stack, top));
                     return new Symbol(20, At(stack, top - 1).left, At(stack, top).right, null);
                 case 33:
                     addEntities(ValueAt(stack, top - 2), ValueAt(stack, top));
