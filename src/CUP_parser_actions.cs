@@ -187,13 +187,11 @@ namespace Parser{
                 // Main's catch handles that.
                 if (entities[s][0] == '#')
                 {
-                    String type = typeDefinitions[entities[s]];
-                    PlQuery.PlCall(string.Format(assertEntity, s, type));
+                    PlQuery.PlCall(string.Format(assertEntity, s, typeDefinitions[entities[s]]));
                 }
                 else
                 {
-                    String name = entities[s];
-                    PlQuery.PlCall(string.Format(assertEntity, s, name));
+                    PlQuery.PlCall(string.Format(assertEntity, s, entities[s]));
                 }
             }
         }
@@ -206,13 +204,11 @@ namespace Parser{
                 // here too.
                 if (variables[s][0] == '#')
                 {
-                    String type = typeDefinitions[variables[s]];
-                    PlQuery.PlCall(string.Format(assertVariable, s, type));
+                    PlQuery.PlCall(string.Format(assertVariable, s, typeDefinitions[variables[s]]));
                 }
                 else
                 {
-                    String name = variables[s];
-                    PlQuery.PlCall(string.Format(assertVariable, s, name));
+                    PlQuery.PlCall(string.Format(assertVariable, s, variables[s]));
                 }
             }
         }
@@ -222,8 +218,7 @@ namespace Parser{
         {
             // Only the first buffersize characters are valid. Returning buffersize reports that
             // everything was consumed.
-            String buf = buffer.Substring(0, (int)buffersize);
-            Console.Write(buf);
+            Console.Write(buffer.Substring(0, (int)buffersize));
             return buffersize;
         }
 
