@@ -10,7 +10,7 @@ namespace Parser{
     /// </summary>
     internal static class Construction{
 
-        private static System.Globalization.NumberStyles style = System.Globalization.NumberStyles.Number;
+        private static NumberStyles style = NumberStyles.Number;
 
         /// <summary>
         /// Fixed to en-GB so number detection does not depend on the machine's culture, where "2.5"
